@@ -20,13 +20,13 @@ namespace Microsoft.Extensions.DependencyInjection
             CreateMap<SetHardHatRateRequest, SetRateRequest>()
                 .ForMember(d => d.Data, opt => opt.MapFrom(s => string.Join(",", s.Channels)));
 
-            // Fire needs a value above 1, while Smoke must be exactly 1; the four image fields
-            // stay unset here and are filled from the saved snapshot.
+            // Like the other counts, Fire and Smoke raise their flag above zero; the four image
+            // fields stay unset here and are filled from the saved snapshot.
             CreateMap<WriteAIRequest, AIStats>()
                 .ForMember(d => d.Channel, opt => opt.MapFrom(s => $"{s.AIId}_{s.Node}"))
                 .ForMember(d => d.IsInside, opt => opt.MapFrom(s => s.Inside > 0))
-                .ForMember(d => d.IsFire, opt => opt.MapFrom(s => s.Fire > 1))
-                .ForMember(d => d.IsSmoke, opt => opt.MapFrom(s => s.Smoke == 1))
+                .ForMember(d => d.IsFire, opt => opt.MapFrom(s => s.Fire > 0))
+                .ForMember(d => d.IsSmoke, opt => opt.MapFrom(s => s.Smoke > 0))
                 .ForMember(d => d.IsAlarm, opt => opt.MapFrom(s => s.Status > 0))
                 .ForMember(d => d.ImageUrl, opt => opt.Ignore())
                 .ForMember(d => d.ImageMD5, opt => opt.Ignore())

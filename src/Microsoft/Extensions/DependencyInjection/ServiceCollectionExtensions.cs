@@ -1,4 +1,6 @@
+using AutoMapper;
 using DotNetCore.CAP;
+using VelraTro.AutoMapper;
 using VelraTro.Security.Hardware.TELTELIN.Abstractions;
 using VelraTro.Hardware.TELTELIN;
 using VelraTro.Model;
@@ -57,5 +59,37 @@ namespace Microsoft.Extensions.DependencyInjection
             HttpStatusCode.ServiceUnavailable,
             HttpStatusCode.GatewayTimeout
         };
+
+        /// <summary>
+        /// Registers the TELTELIN driver: its IDependency types under their own interfaces, the
+        /// hardware services, the model binder factory, the mapping, the vendor API client (named
+        /// "TELTELIN", at baseAddress, retried on transient failures) and the controller.
+        /// </summary>
+        public static IServiceCollection AddTELTELIN(this IServiceCollection services, string baseAddress)
+        {
+            foreach (var type in ThisTypes())
+            {
+                var interfaces = type.GetInterfaces();
+                foreach (var serviceType in interfaces.Where(i => i != typeof(IDependency) && !interfaces.Any(o => o != i && i.IsAssignableFrom(o))))
+                {
+                    services.AddTransient(serviceType, type);
+                }
+            }
+
+            foreach (var type in ThisAssembly.ExportedTypes.Where(t => t.IsClass && !t.IsAbstract && HardwareServiceType.IsAssignableFrom(t)))
+            {
+                services.AddTransient(HardwareServiceType, type);
+            }
+
+            services.AddSingleton<VelraTro.Security.Hardware.TELTELIN.Abstractions.IModelBinderFactory, VelraTro.Security.Hardware.TELTELIN.ModelBinderFactory>();
+            AutoMapperConfiguration.Mapper = new MapperConfiguration(options => options.AddProfile(new AutoMapperConfigure())).CreateMapper();
+            services.AddHttpClient(Constant.ProviderName, client => client.BaseAddress = new Uri(baseAddress))
+                .AddPolicyHandler(Policy<HttpResponseMessage>
+                    .Handle<HttpRequestException>()
+                    .OrResult(response => httpStatusCodesWorthRetrying.Contains(response.StatusCode))
+                    .WaitAndRetryAsync(3, retryAttempt => TimeSpan.FromSeconds(retryAttempt)));
+            services.AddMvcCore().AddApplicationPart(ThisAssembly);
+            return services;
+        }
     }
 }

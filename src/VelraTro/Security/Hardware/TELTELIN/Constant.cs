@@ -1,4 +1,6 @@
 using System.Net.Http;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 
 namespace VelraTro.Security.Hardware.TELTELIN
 {
@@ -7,6 +9,14 @@ namespace VelraTro.Security.Hardware.TELTELIN
         #region Const field
 
         internal const string ProviderName = "TELTELIN";
+
+        /// <summary>
+        /// Camel-case names for the vendor's web API; the request classes pin "appid" themselves.
+        /// </summary>
+        internal static readonly JsonSerializerSettings WebApiSerializerSettings = new JsonSerializerSettings
+        {
+            ContractResolver = new CamelCasePropertyNamesContractResolver()
+        };
 
         #endregion
     }

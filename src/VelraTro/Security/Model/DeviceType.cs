@@ -1,0 +1,8 @@
+namespace VelraTro.Security.Model
+{
+    public enum DeviceType
+    {
+        CameraAI,
+        HardHat_Actual
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace VelraTro.Services
+{
+    public abstract class BaseSubscriberService : IBaseSubscriberService
+    {
+        protected BaseSubscriberService(IServiceProvider provider)
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using VelraTro.Model;
+
+namespace VelraTro.Services
+{
+    public interface IBaseSubscriberService : IDependency
+    {
+    }
+}
