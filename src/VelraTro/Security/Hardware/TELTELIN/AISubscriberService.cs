@@ -39,6 +39,14 @@ namespace VelraTro.Security.Hardware.TELTELIN
             {
                 request.Image = GetNetImage(request);
                 var stats = request.Convert<AIStats>();
+                if (request.Image.HasVal())
+                {
+                    stats.ImageUrl = request.Image.Path;
+                    stats.ImageMD5 = request.Image.Md5;
+                    stats.ImageWidth = request.Image.Width;
+                    stats.ImageHeight = request.Image.Height;
+                }
+
                 if (!await ExecuteAsync("Stats", stats))
                 {
                     throw new FailException("记录失败");
