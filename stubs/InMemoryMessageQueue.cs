@@ -30,14 +30,21 @@ namespace Stubs
     {
         private readonly ConcurrentDictionary<string, Group> _groups = new ConcurrentDictionary<string, Group>();
 
+        /// <summary>
+        /// Messages sent before any group subscribed to their topic, kept for the first that does.
+        /// </summary>
+        private readonly List<TransportMessage> _unrouted = new List<TransportMessage>();
+
         public BrokerAddress BrokerAddress => new BrokerAddress("InMemory", string.Empty);
 
         public Task<OperateResult> SendAsync(TransportMessage message)
         {
-            foreach (var group in _groups.Values.Where(g => g.Topics.ContainsKey(message.GetName())))
+            lock (_unrouted)
             {
-                var headers = new Dictionary<string, string>(message.Headers) { [Headers.Group] = group.Name };
-                group.Messages.Writer.TryWrite(new TransportMessage(headers, message.Body));
+                if (!Route(message))
+                {
+                    _unrouted.Add(message);
+                }
             }
 
             return Task.FromResult(OperateResult.Success);
@@ -45,7 +52,36 @@ namespace Stubs
 
         public Task<IConsumerClient> CreateAsync(string groupName, byte groupConcurrent)
         {
-            return Task.FromResult<IConsumerClient>(new ConsumerClient(_groups.GetOrAdd(groupName, name => new Group(name)), BrokerAddress));
+            return Task.FromResult<IConsumerClient>(new ConsumerClient(this, _groups.GetOrAdd(groupName, name => new Group(name))));
+        }
+
+        private void Subscribe(Group group, IEnumerable<string> topics)
+        {
+            lock (_unrouted)
+            {
+                foreach (var topic in topics)
+                {
+                    group.Topics[topic] = true;
+                }
+
+                _unrouted.RemoveAll(Route);
+            }
+        }
+
+        /// <summary>
+        /// Puts a copy of the message, with its group header, on the queue of every group subscribed
+        /// to its topic; false when there is none.
+        /// </summary>
+        private bool Route(TransportMessage message)
+        {
+            var groups = _groups.Values.Where(g => g.Topics.ContainsKey(message.GetName())).ToList();
+            foreach (var group in groups)
+            {
+                var headers = new Dictionary<string, string>(message.Headers) { [Headers.Group] = group.Name };
+                group.Messages.Writer.TryWrite(new TransportMessage(headers, message.Body));
+            }
+
+            return groups.Count > 0;
         }
 
         /// <summary>
@@ -67,15 +103,16 @@ namespace Stubs
 
         private class ConsumerClient : IConsumerClient
         {
+            private readonly InMemoryMessageQueue _queue;
             private readonly Group _group;
 
-            public ConsumerClient(Group group, BrokerAddress brokerAddress)
+            public ConsumerClient(InMemoryMessageQueue queue, Group group)
             {
+                _queue = queue;
                 _group = group;
-                BrokerAddress = brokerAddress;
             }
 
-            public BrokerAddress BrokerAddress { get; }
+            public BrokerAddress BrokerAddress => _queue.BrokerAddress;
 
             public Func<TransportMessage, object, Task> OnMessageCallback { get; set; }
 
@@ -88,11 +125,7 @@ namespace Stubs
 
             public Task SubscribeAsync(IEnumerable<string> topics)
             {
-                foreach (var topic in topics)
-                {
-                    _group.Topics[topic] = true;
-                }
-
+                _queue.Subscribe(_group, topics);
                 return Task.CompletedTask;
             }
 

@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Net.Http.Json;
+using System.Threading;
 using System.Threading.Tasks;
+using DotNetCore.CAP;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.AspNetCore.TestHost;
@@ -15,11 +18,42 @@ using Xunit;
 namespace VelraTro.Hardware.TELTELIN.Tests
 {
     /// <summary>
-    /// The example host as the program joins it, with a capturing handle in place of its own.
+    /// The example host as the program joins it, with a capturing handle in place of its own and
+    /// its "TELTELIN" client sent to the cloud API stand-in through a VendorHandler.
     /// </summary>
-    public class TestHost : WebApplicationFactory<global::Host.PlatformHandle>
+    public class TestHost : WebApplicationFactory<global::Host.PlatformHandle>, IAsyncLifetime
     {
+        private readonly WebApplicationFactory<TELTELINCloud.Program> _cloud = new WebApplicationFactory<TELTELINCloud.Program>();
+
         public CapturingHandle Handle { get; } = new CapturingHandle();
+
+        /// <summary>
+        /// The body of the last request sent to the cloud API.
+        /// </summary>
+        public string VendorBody { get; set; }
+
+        /// <summary>
+        /// How many of the next requests the cloud API answers 503 to.
+        /// </summary>
+        public int VendorUnavailable { get; set; }
+
+        /// <summary>
+        /// CAP starts in the background: a message published before it has started waits for its
+        /// retry, so the tests begin once it has.
+        /// </summary>
+        public async Task InitializeAsync()
+        {
+            var bootstrapper = Services.GetRequiredService<IBootstrapper>();
+            while (!bootstrapper.IsStarted)
+            {
+                await Task.Delay(100);
+            }
+        }
+
+        Task IAsyncLifetime.DisposeAsync()
+        {
+            return Task.CompletedTask;
+        }
 
         protected override void ConfigureWebHost(IWebHostBuilder builder)
         {
@@ -27,7 +61,31 @@ namespace VelraTro.Hardware.TELTELIN.Tests
             {
                 services.AddSingleton<IAIHandle>(Handle);
                 services.AddSingleton<IHardHatHandle>(Handle);
+                services.AddFakeLogging();
+                services.AddHttpClient("TELTELIN").ConfigurePrimaryHttpMessageHandler(() => new VendorHandler(this) { InnerHandler = _cloud.Server.CreateHandler() });
             });
+        }
+
+        private class VendorHandler : DelegatingHandler
+        {
+            private readonly TestHost _host;
+
+            public VendorHandler(TestHost host)
+            {
+                _host = host;
+            }
+
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                _host.VendorBody = await request.Content.ReadAsStringAsync(cancellationToken);
+                if (_host.VendorUnavailable > 0)
+                {
+                    _host.VendorUnavailable--;
+                    return new HttpResponseMessage(HttpStatusCode.ServiceUnavailable);
+                }
+
+                return await base.SendAsync(request, cancellationToken);
+            }
         }
 
         public Task<HttpResponseMessage> PostJsonAsync(string path, object body)

@@ -22,13 +22,9 @@ namespace VelraTro.Security.Hardware.TELTELIN
         private readonly IHttpClientFactory _httpClientFactory;
         private readonly IServiceProvider _provider;
         private readonly ILogger _logger;
-        /// <summary>
-        /// The logger category is AIService, not HardHatService, so hard hat entries show under
-        /// that name.
-        /// </summary>
         public HardHatService(IHardHatHandle handle, ILoggerFactory loggerFactory, IHttpClientFactory httpClientFactory, IServiceProvider provider) : base(loggerFactory)
         {
-            this._logger = loggerFactory.CreateLogger<AIService>();
+            this._logger = loggerFactory.CreateLogger<HardHatService>();
             this._provider = provider;
             this._httpClientFactory = httpClientFactory;
             this._handle = handle;
@@ -119,8 +115,7 @@ namespace VelraTro.Security.Hardware.TELTELIN
         private async Task<bool> ExecuteAsyc<TRequest>(string requestUri, TRequest request)
         {
             bool result = false;
-            // {0} is left empty here, so the URL, request body and message run together on one
-            // line.
+            // {0} is the line break between the URL, the request body and the vendor's meaning.
             string messageFormat = "Url：{1}{0}Request：{2}{0}Message：{3}";
             using (var client = this._httpClientFactory.CreateClient("TELTELIN"))
             {
@@ -136,23 +131,23 @@ namespace VelraTro.Security.Hardware.TELTELIN
                                 break;
                             case HttpStatusCode.Unauthorized:
                                 result = false;
-                                _logger.LogError(string.Format(messageFormat, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "鉴权失败"));
+                                _logger.LogError(string.Format(messageFormat, Environment.NewLine, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "鉴权失败"));
                                 break;
                             case HttpStatusCode.MethodNotAllowed:
                                 result = false;
-                                _logger.LogError(string.Format(messageFormat, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "签名验证失败"));
+                                _logger.LogError(string.Format(messageFormat, Environment.NewLine, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "签名验证失败"));
                                 break;
                             case HttpStatusCode.ProxyAuthenticationRequired:
                                 result = false;
-                                _logger.LogError(string.Format(messageFormat, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "参数错误"));
+                                _logger.LogError(string.Format(messageFormat, Environment.NewLine, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "参数错误"));
                                 break;
                             case HttpStatusCode.RequestTimeout:
                                 result = false;
-                                _logger.LogError(string.Format(messageFormat, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "数据上传时间超时"));
+                                _logger.LogError(string.Format(messageFormat, Environment.NewLine, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "数据上传时间超时"));
                                 break;
                             case HttpStatusCode.Conflict:
                                 result = false;
-                                _logger.LogError(string.Format(messageFormat, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "非法imei"));
+                                _logger.LogError(string.Format(messageFormat, Environment.NewLine, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "非法imei"));
                                 break;
                             default:
                                 result = false;
