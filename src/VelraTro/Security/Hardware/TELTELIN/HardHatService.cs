@@ -115,8 +115,8 @@ namespace VelraTro.Security.Hardware.TELTELIN
         private async Task<bool> ExecuteAsyc<TRequest>(string requestUri, TRequest request)
         {
             bool result = false;
-            // {0} is the line break between the URL, the request body and the vendor's meaning.
-            string messageFormat = "Url：{1}{0}Request：{2}{0}Message：{3}";
+            // The URL, the request body and the vendor's meaning, one to a line.
+            string messageFormat = string.Join(Environment.NewLine, "Url：{0}", "Request：{1}", "Message：{2}");
             using (var client = this._httpClientFactory.CreateClient("TELTELIN"))
             {
                 var requestContent = JsonConvert.SerializeObject(request, Constant.WebApiSerializerSettings);
@@ -131,23 +131,23 @@ namespace VelraTro.Security.Hardware.TELTELIN
                                 break;
                             case HttpStatusCode.Unauthorized:
                                 result = false;
-                                _logger.LogError(string.Format(messageFormat, Environment.NewLine, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "鉴权失败"));
+                                _logger.LogError(string.Format(messageFormat, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "鉴权失败"));
                                 break;
                             case HttpStatusCode.MethodNotAllowed:
                                 result = false;
-                                _logger.LogError(string.Format(messageFormat, Environment.NewLine, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "签名验证失败"));
+                                _logger.LogError(string.Format(messageFormat, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "签名验证失败"));
                                 break;
                             case HttpStatusCode.ProxyAuthenticationRequired:
                                 result = false;
-                                _logger.LogError(string.Format(messageFormat, Environment.NewLine, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "参数错误"));
+                                _logger.LogError(string.Format(messageFormat, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "参数错误"));
                                 break;
                             case HttpStatusCode.RequestTimeout:
                                 result = false;
-                                _logger.LogError(string.Format(messageFormat, Environment.NewLine, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "数据上传时间超时"));
+                                _logger.LogError(string.Format(messageFormat, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "数据上传时间超时"));
                                 break;
                             case HttpStatusCode.Conflict:
                                 result = false;
-                                _logger.LogError(string.Format(messageFormat, Environment.NewLine, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "非法imei"));
+                                _logger.LogError(string.Format(messageFormat, response.RequestMessage.RequestUri.AbsoluteUri, requestContent, "非法imei"));
                                 break;
                             default:
                                 result = false;
