@@ -6,11 +6,11 @@ using System.Net.Http;
 using System.Net.Http.Json;
 using System.Threading;
 using System.Threading.Tasks;
-using DotNetCore.CAP;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.AspNetCore.TestHost;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging.Testing;
 using VelraTro.Security;
 using VelraTro.Security.Model;
 using Xunit;
@@ -38,13 +38,13 @@ namespace VelraTro.Hardware.TELTELIN.Tests
         public int VendorUnavailable { get; set; }
 
         /// <summary>
-        /// CAP starts in the background: a message published before it has started waits for its
-        /// retry, so the tests begin once it has.
+        /// CAP starts in the background and counts as started before its dispatcher runs: a message
+        /// published before that waits for its retry, so the tests begin once CAP logs its start.
         /// </summary>
         public async Task InitializeAsync()
         {
-            var bootstrapper = Services.GetRequiredService<IBootstrapper>();
-            while (!bootstrapper.IsStarted)
+            var logs = Services.GetFakeLogCollector();
+            while (!logs.GetSnapshot().Any(r => r.Message == "### CAP started!"))
             {
                 await Task.Delay(100);
             }
