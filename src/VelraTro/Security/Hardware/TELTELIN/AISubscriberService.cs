@@ -104,13 +104,13 @@ namespace VelraTro.Security.Hardware.TELTELIN
         /// </summary>
         private async Task<bool> ExecuteAsync<TModel>(string dataType, TModel model) where TModel : IHardwareEntity
         {
-            var servce = this._provider.GetHardwareService(new DeviceModel
+            var service = this._provider.GetHardwareService(new DeviceModel
             {
                 DeviceType = DeviceType.CameraAI,
                 ProducerCode = "TELTELIN"
             });
-            object o = await servce.ExecuteAsync(dataType, model);
-            return o.ChangeType<bool>();
+            var result = await service.ExecuteAsync(dataType, model);
+            return result.ChangeType<bool>();
         }
 
         /// <summary>

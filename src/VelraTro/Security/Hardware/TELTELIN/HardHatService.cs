@@ -37,12 +37,12 @@ namespace VelraTro.Security.Hardware.TELTELIN
         public override Task<bool> SetRateAsync(SetHardHatRateRequest request)
         {
             var _request = request.Convert<SetRateRequest>();
-            return this.ExecuteAsyc("/api/device/uploadRate", _request);
+            return this.ExecuteAsync("/api/device/uploadRate", _request);
         }
         public override Task<bool> SendVoiceAsync(SendHardHatVoiceRequest request)
         {
             var _request = request.Convert<SendVoiceRequest>();
-            return this.ExecuteAsyc("/api/device/sendVoice", _request);
+            return this.ExecuteAsync("/api/device/sendVoice", _request);
         }
         public override Task<bool> RealtimeAsync(HardHatRealtimeLog item)
         {
@@ -64,7 +64,7 @@ namespace VelraTro.Security.Hardware.TELTELIN
         /// is cut when the body ends with the matching bracket. For example "ok{"a":1}" becomes
         /// "{"a":1}".
         /// </summary>
-        private async Task<TResponse> ExecuteAsyc<TRequest, TResponse>(string requestUri, TRequest request)
+        private async Task<TResponse> ExecuteAsync<TRequest, TResponse>(string requestUri, TRequest request)
         {
             TResponse _response;
 
@@ -112,7 +112,7 @@ namespace VelraTro.Security.Hardware.TELTELIN
         /// Returns true only for 200; every other status gives false, and only some of them are
         /// logged, with the vendor meaning of each code.
         /// </summary>
-        private async Task<bool> ExecuteAsyc<TRequest>(string requestUri, TRequest request)
+        private async Task<bool> ExecuteAsync<TRequest>(string requestUri, TRequest request)
         {
             bool result = false;
             // The URL, the request body and the vendor's meaning, one to a line.

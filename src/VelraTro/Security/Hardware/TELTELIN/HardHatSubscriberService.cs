@@ -67,13 +67,13 @@ namespace VelraTro.Security.Hardware.TELTELIN
 
         private async Task<bool> ExecuteAsync<TModel>(string dataType, TModel model) where TModel : IHardwareEntity
         {
-            var servce = _provider.GetHardwareService(new DeviceModel()
+            var service = _provider.GetHardwareService(new DeviceModel()
             {
                 DeviceType = DeviceType.HardHat_Actual,
                 ProducerCode = Constant.ProviderName
             });
 
-            var result = await servce.ExecuteAsync(dataType, model);
+            var result = await service.ExecuteAsync(dataType, model);
             return result.ChangeType<bool>();
         }
 

@@ -14,7 +14,7 @@ namespace VelraTro.Security.Hardware.TELTELIN.ModelBinding
 
         #endregion
 
-        #region Contructors
+        #region Constructors
 
         public ComplexTypeModelBinder(ParameterInfo parameterInfo,
                                       Security.IContentSerializer contentSerializer,
