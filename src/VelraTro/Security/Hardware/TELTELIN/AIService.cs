@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace VelraTro.Security.Hardware.TELTELIN
 {
-    [HardwareProducer("TELTELIN")]
+    [HardwareProducer(Constant.ProviderName)]
     [HardwareVersion("1.0.1")]
     public class AIService : AIServiceBase
     {

@@ -107,7 +107,7 @@ namespace VelraTro.Security.Hardware.TELTELIN
             var service = this._provider.GetHardwareService(new DeviceModel
             {
                 DeviceType = DeviceType.CameraAI,
-                ProducerCode = "TELTELIN"
+                ProducerCode = Constant.ProviderName
             });
             var result = await service.ExecuteAsync(dataType, model);
             return result.ChangeType<bool>();

@@ -14,7 +14,7 @@ using System.Threading.Tasks;
 
 namespace VelraTro.Security.Hardware.TELTELIN
 {
-    [HardwareProducer("TELTELIN")]
+    [HardwareProducer(Constant.ProviderName)]
     [HardwareVersion("5.0")]
     public class HardHatService : HardHatServiceBase
     {
@@ -70,7 +70,7 @@ namespace VelraTro.Security.Hardware.TELTELIN
 
             // Uses the named "TELTELIN" client, so the base address and any policies come from its
             // registration.
-            using (var client = this._httpClientFactory.CreateClient("TELTELIN"))
+            using (var client = this._httpClientFactory.CreateClient(Constant.ProviderName))
             {
                 using (var content = new StringContent(JsonConvert.SerializeObject(request, Constant.WebApiSerializerSettings)))
                 {
@@ -117,7 +117,7 @@ namespace VelraTro.Security.Hardware.TELTELIN
             bool result = false;
             // The URL, the request body and the vendor's meaning, one to a line.
             string messageFormat = string.Join(Environment.NewLine, "Url：{0}", "Request：{1}", "Message：{2}");
-            using (var client = this._httpClientFactory.CreateClient("TELTELIN"))
+            using (var client = this._httpClientFactory.CreateClient(Constant.ProviderName))
             {
                 var requestContent = JsonConvert.SerializeObject(request, Constant.WebApiSerializerSettings);
                 using (var content = new StringContent(requestContent, Encoding.UTF8, "application/json"))
