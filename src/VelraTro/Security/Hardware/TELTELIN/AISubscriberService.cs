@@ -166,7 +166,7 @@ namespace VelraTro.Security.Hardware.TELTELIN
                     {
                         img.Width = image.Width;
                         img.Height = image.Height;
-                        // 98 is passed to SaveToFile along with the path.
+                        // Saved as a JPEG of quality 98.
                         if (image.SaveToFile(imgFile.FullName, 98))
                         {
                             img.Path = imgPath;

@@ -36,13 +36,11 @@ namespace VelraTro.Security.Hardware.TELTELIN
         /// </summary>
         public override Task<bool> SetRateAsync(SetHardHatRateRequest request)
         {
-            var _request = request.Convert<SetRateRequest>();
-            return this.ExecuteAsync("/api/device/uploadRate", _request);
+            return this.ExecuteAsync("/api/device/uploadRate", request.Convert<SetRateRequest>());
         }
         public override Task<bool> SendVoiceAsync(SendHardHatVoiceRequest request)
         {
-            var _request = request.Convert<SendVoiceRequest>();
-            return this.ExecuteAsync("/api/device/sendVoice", _request);
+            return this.ExecuteAsync("/api/device/sendVoice", request.Convert<SendVoiceRequest>());
         }
         public override Task<bool> RealtimeAsync(HardHatRealtimeLog item)
         {

@@ -41,8 +41,7 @@ namespace VelraTro.Security.Hardware.TELTELIN.Request
             {
                 if (String.IsNullOrWhiteSpace(_sign))
                 {
-                    var data = $"{AppId}&{Data}&{Rate}&{Secret}&{Timestamp}";
-                    _sign = data.MD5().ToLower();
+                    _sign = $"{AppId}&{Data}&{Rate}&{Secret}&{Timestamp}".MD5().ToLower();
                 }
                 return _sign;
             }
