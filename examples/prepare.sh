@@ -9,7 +9,7 @@ fi
 read -r version cluster port status < <(pg_lsclusters -h | head -n 1 | awk '{print $1, $2, $3, $4}')
 if [[ "$status" != online* ]]; then
     # A server that was killed leaves its socket lock behind, and a new one refuses to start beside it.
-    rm -f "/var/run/postgresql/.s.PGSQL.$port" "/var/run/postgresql/.s.PGSQL.$port.lock"
+    rm -f "/var/run/postgresql/.s.PGSQL.$port.lock"
     pg_ctlcluster "$version" "$cluster" start
 fi
 su postgres -c "psql -qc \"ALTER USER postgres PASSWORD 'postgres'\""
